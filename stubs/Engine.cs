@@ -63,7 +63,7 @@ namespace UnityEngine
 
         /// <summary>The enabled components of type T on active objects of the scene.</summary>
         public static IEnumerable<T> Live<T>() where T : Component => objects.ToList().SelectMany(o => o.components).OfType<T>().Where(IsLive);
-        static bool IsLive(Component c) => (c is not Behaviour b || b.enabled) && c.gameObject.activeInHierarchy && objects.Contains(c.gameObject);
+        static bool IsLive(Component c) => (c is not Behaviour b || b.enabled) && c.gameObject.activeInHierarchy;
 
         /// <summary>The first component of type T in the scene, active or not.</summary>
         public static T Find<T>() => objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault();

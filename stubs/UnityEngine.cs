@@ -295,7 +295,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { Space, E, W, S }
+    public enum KeyCode { Space }
 
     public static class Input
     {
@@ -307,7 +307,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axisName == "Mouse X" ? mouseX : axisName == "Mouse Y" ? mouseY : 0;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor { public static CursorLockMode lockState; }
     public static class Time { public static float deltaTime => Engine.frameLength; }
     public static class Mathf { public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value; }
