@@ -12,6 +12,7 @@ public class credits : MonoBehaviour
     public float speed;
 
     private bool showingCredits = false;
+    private bool thanksStarted = false;
     
     // Update is called once per frame
     void Update()
@@ -21,8 +22,9 @@ public class credits : MonoBehaviour
             creditsParent.transform.position += Vector3.up * Time.deltaTime * speed;
         }
 
-        if (creditsParent.transform.position.y > 176)
+        if (creditsParent.transform.position.y > 176 && !thanksStarted)
         {
+            thanksStarted = true;
             StartCoroutine(thanks());
         }
     }

@@ -25,7 +25,6 @@ public class dialogueHost : MonoBehaviour
     void Update()
     {
         dialogueUI.text = visibleDialogue;
-        // Re-split every frame so typing uses the current length when the text is replaced.
         dialogueArray = dialogue.ToCharArray();
     }
     void LateUpdate()
@@ -48,7 +47,7 @@ public class dialogueHost : MonoBehaviour
         while (looping && !reachedEnd)
         {
             // Runs i up to the full length inclusive, so "Hi" shows "", "H", then "Hi".
-            for (int i = 0; i != dialogueArray.Length + 1; i++)
+            for (int i = 0; i <= dialogue.Length; i++)
             {
                 visibleDialogue = dialogue.Substring(0, i);
                 yield return new WaitForSeconds(charDelay);

@@ -342,7 +342,7 @@ public class pcManager : MonoBehaviour
         end_chairmoved.SetActive(true);
         end_ambientlight.SetActive(true);
         transitionScript.FadeToOpaque();
-        playerCamera.transform.localRotation = Quaternion.Euler(playerCamera.transform.rotation.x,29.48f,playerCamera.transform.rotation.z);
+        playerCamera.transform.localRotation = Quaternion.Euler(playerCamera.transform.eulerAngles.x,29.48f,playerCamera.transform.eulerAngles.z);
         monitorCamera.enabled = false;
         playerCamera.enabled = true;
         playerStoodUp = true;

@@ -47,6 +47,7 @@ public class sceneManager : MonoBehaviour
             if (playerInBus)
             {
                 tireSpeedTrue = tireSpeedStop;
+                playerInBus = false;
                 StartCoroutine(exitBus());
             }
         }
@@ -109,7 +110,6 @@ public class sceneManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         // Cameras and controls switch during the black second so the player never sees the cut.
         transitionScript.FadeToBlack();
-        playerInBus = false;
         yield return new WaitForSeconds(1f);
         speaker_bus.spatialBlend = 1f;
         transitionScript.FadeToOpaque();

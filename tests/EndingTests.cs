@@ -51,6 +51,7 @@ public class EndingTests
         credits.ShowCredits();
         Game.Run("wait 4.5");
         Assert.InRange(top.position.y, 177.7f, 178.5f);
+        Assert.Single(Engine.coroutines, running => running.owner == credits);
         string output = Game.Run("wait 3.8");
         Assert.DoesNotContain("shown thanks_", output);
         Game.InOrder(Game.Run("wait 0.2"), "hidden ending1", "shown thanks_");

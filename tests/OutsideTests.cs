@@ -36,6 +36,17 @@ public class OutsideTests
     }
 
     [Fact]
+    public void BusExitHandsControlBackOnce()
+    {
+        Game.Play("outside", 1, "wait 10.1", "look document parent", "press e");
+        var perm = Engine.Find<permissions>();
+        Assert.False(perm.playerController.enabled);
+        Game.Run("wait 1.5");
+        Assert.False(perm.playerController.enabled);
+        Assert.False(perm.mouseLookScript.playerCanLookAround);
+    }
+
+    [Fact]
     public void MouseLookTurnsTheCameraAndTheBody()
     {
         Cursor.lockState = CursorLockMode.None;
