@@ -16,17 +16,17 @@ public class characterHost : MonoBehaviour
     public AudioSource speaker_standalone;
     public AudioClip sound_squeak;
 
-    private bool fs1;
+    private bool satDown;
 
     // Update is called once per frame
     void Update()
     {
         character.SetActive(arrived);
 
-        if (Vector3.Distance(player.transform.position, character.transform.position) < 5f && fs1 == false && arrived)
+        if (Vector3.Distance(player.transform.position, character.transform.position) < 5f && satDown == false && arrived)
         {
             StartCoroutine(SitDown());
-            fs1 = true;
+            satDown = true;
         }
     }
 

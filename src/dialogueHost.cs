@@ -16,7 +16,7 @@ public class dialogueHost : MonoBehaviour
     public string visibleDialogue;
     private char[] dialogueArray;
     public bool reachedEnd;
-    private bool fs1 = false;
+    private bool endHandled = false;
     void Start()
     {
         dialogueArray = dialogue.ToCharArray();
@@ -29,15 +29,15 @@ public class dialogueHost : MonoBehaviour
     }
     void LateUpdate()
     {
-        // fs1 keeps the end handling to one run per line; the non-empty check stops a cleared line
-        // counting as finished.
+        // endHandled keeps the end handling to one run per line; the non-empty check stops a cleared
+        // line counting as finished.
         if (visibleDialogue == dialogue && visibleDialogue != "")
         {
-            if (!fs1)
+            if (!endHandled)
             {
                 reachedEnd = true;
                 StartCoroutine(hideTextAfterDelay());
-                fs1 = true;
+                endHandled = true;
             }
         }
     }
@@ -61,6 +61,6 @@ public class dialogueHost : MonoBehaviour
         dialogue = "";
         visibleDialogue = "";
         reachedEnd = false;
-        fs1 = false;
+        endHandled = false;
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class manvisuals : MonoBehaviour
 {
-    private bool fs1 = true;
+    private bool flickering = true;
     public MeshRenderer phase1;
     public MeshRenderer phase2;
     public float delay;
@@ -14,13 +14,13 @@ public class manvisuals : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        fs1 = true;
+        flickering = true;
         StartCoroutine(flickerEffect());
     }
 
     public IEnumerator flickerEffect()
     {
-        while (fs1)
+        while (flickering)
         {
             yield return new WaitForSeconds(delay);
             if (decimated == false)

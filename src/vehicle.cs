@@ -31,8 +31,8 @@ public class vehicle : MonoBehaviour
     public Animator anim_main;
     public AudioSource speaker_standalone, speaker_elevatorride, speaker_insertionmusic, speaker_drone, speaker_portal;
     public AudioClip sound_creak, sound_latchclose;
-    bool fs2 = false;
-    bool fs3 = false;
+    bool doorsClosed = false;
+    bool latchesClosed = false;
 
     bool timermet = false;
 
@@ -67,16 +67,16 @@ public class vehicle : MonoBehaviour
             }
         }
 
-        // At 3 units the barrier appears, the doors close and a five-second timer starts; fs2
-        // keeps this to once.
+        // At 3 units the barrier appears, the doors close and a five-second timer starts;
+        // doorsClosed keeps this to once.
         if (Vector3.Distance(detector.transform.position, player.transform.position) < 3)
         {
-            if (!fs2)
+            if (!doorsClosed)
             {
                 playerPreventer.SetActive(true);
                 elevator.CloseDoors();
                 StartCoroutine(timer());
-                fs2 = true;
+                doorsClosed = true;
             }
         }
 
@@ -84,7 +84,7 @@ public class vehicle : MonoBehaviour
         // barrier.
         if (Vector3.Distance(detector.transform.position, player.transform.position) < 1.7f && timermet && lookingAtPreventer)
         {
-            if (!fs3)
+            if (!latchesClosed)
             {
                 speaker_standalone.PlayOneShot(sound_creak);
                 closeLatches();
@@ -94,7 +94,7 @@ public class vehicle : MonoBehaviour
                 player.GetComponent<CharacterController>().enabled = false;
                 player.transform.parent = subvehicle.transform;
                 StartCoroutine(descend());
-                fs3 = true;
+                latchesClosed = true;
             }
         }
     }

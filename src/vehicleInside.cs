@@ -19,7 +19,7 @@ public class vehicleInside : MonoBehaviour
     public AudioClip sound_creak, sound_latchclose;
     bool vehicleMoving;
     public float vehicleSpeed;
-    bool fs3 = false;
+    bool latchesClosed = false;
     void Start()
     {
         vehicleMoving = false;
@@ -33,10 +33,10 @@ public class vehicleInside : MonoBehaviour
             // loads, 18 seconds later; at speed 2 that is 36 units.
             end_vehiclesubparent.transform.position += Vector3.up * Time.deltaTime * vehicleSpeed;
         }
-        // fs3 keeps the seal sequence to once even though the player stays inside 2.11 units.
+        // latchesClosed keeps the seal sequence to once while the player stays inside 2.11 units.
         if (Vector3.Distance(detector.transform.position, player.transform.position) < 2.11f)
         {
-            if (!fs3)
+            if (!latchesClosed)
             {
                 speaker_standalone.PlayOneShot(sound_creak);
                 CloseLatches();
@@ -46,7 +46,7 @@ public class vehicleInside : MonoBehaviour
                 player.GetComponent<CharacterController>().enabled = false;
                 player.transform.parent = mainvehicle.transform;
                 StartCoroutine(Ascend());
-                fs3 = true;
+                latchesClosed = true;
             }
         }
     }
