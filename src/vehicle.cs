@@ -46,7 +46,7 @@ public class vehicle : MonoBehaviour
     void Update()
     {
         RaycastHit hit;
-        // Every object on the camera ray within 4000 units counts, so the distance is no real
+        // The nearest object on the camera ray within 4000 units counts, so the distance is no real
         // limit here.
         Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
         float distance = 4000f;
